@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class vur_2 : MonoBehaviour {
+
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	void OnMouseDown () {
+		// Pushes the drum body down for a visual bounce.
+		GameObject vbody =GameObject.Find("darbuka_vucut_2");
+		vbody.rigidbody2D.AddForce(Vector2.up*-700);
+		audio.Play();
+		((oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol))).vurulan_tag="kirmizi";
+	}
+}

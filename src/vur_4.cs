@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class vur_4 : MonoBehaviour {
+
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	void OnMouseDown () {
+		// Pushes the drum body down for a visual bounce.
+		GameObject vbody =GameObject.Find("darbuka_vucut_4");
+		vbody.rigidbody2D.AddForce(Vector2.up*-700);
+		audio.Play();
+		((oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol))).vurulan_tag="sari";
+		
+	}
+	
+}
