@@ -3,6 +3,7 @@
 // frames on typed commands and prints one line of what the screen shows after each.
 using System;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 
 public static class Program {
@@ -40,55 +41,54 @@ public static class Program {
 	static void Build (string level) {
 		switch (level) {
 		case "main":
-			Add("nasil_oynanir", 0, typeof(nasil_oynanir), typeof(Collider2D));
+			Add<nasil_oynanir>("nasil_oynanir", 0, typeof(Collider2D));
 			break;
 		case "nasiloynanir":
-			Add("nasil_oynanir_baslama_butonu", 0, typeof(nasil_oynanir_baslama_butonu), typeof(Collider2D));
+			Add<nasil_oynanir_baslama_butonu>("nasil_oynanir_baslama_butonu", 0, typeof(Collider2D));
 			break;
 		case "game":
 			// The hit zone sits at the notes' height, left of where they appear (son_x); notes are artis apart.
-			var k = (oyunkontrol)Add("tport", 10, typeof(oyunkontrol), typeof(AudioSource), typeof(Collider2D))
-				.GetComponent(typeof(oyunkontrol));
+			var k = Add<oyunkontrol>("tport", 10, typeof(AudioSource), typeof(Collider2D));
 			k.transform.position.y = 6.3f;
 			(k.son_x, k.artis) = (16, 3);
 			for (int i = 1; i <= 4; i++) {
-				Add("vur_" + i, 2 * i, Type.GetType("vur_" + i), typeof(AudioSource), typeof(Collider2D));
-				Add("darbuka_vucut_" + i, 2 * i, typeof(Rigidbody2D));
+				Add<Collider2D>("vur_" + i, 2 * i, Type.GetType("vur_" + i), typeof(AudioSource));
+				Add<Rigidbody2D>("darbuka_vucut_" + i, 2 * i);
 			}
-			k.puanGui = Add("puan", 0, typeof(GUIText)).GetComponent<GUIText>();
-			(k.h1, k.h2, k.h3) = (Add("h1", 0, typeof(SpriteRenderer)), Add("h2", 0, typeof(SpriteRenderer)), Add("h3", 0, typeof(SpriteRenderer)));
-			foreach (var h in new[] { k.h1, k.h2, k.h3 }) h.GetComponent<SpriteRenderer>().sprite = new Sprite { name = "kalp" };
-			k.sprt = new Sprite { name = "bos" };
+			k.puanGui = Add<GUIText>("puan");
+			(k.h1, k.h2, k.h3, k.sprt) = (Heart("h1"), Heart("h2"), Heart("h3"), new Sprite { name = "bos" });
 			(k.rt_1, k.rt_2, k.rt_3, k.rt_4) = (Note("beyaz"), Note("kirmizi"), Note("mavi"), Note("sari"));
 			break;
 		case "gameover":
-			var g = (gameover)Add("gameover", 0, typeof(gameover)).GetComponent(typeof(gameover));
-			(g.skor, g.hskor) = (Add("skor", 0, typeof(GUIText)).GetComponent<GUIText>(), Add("hskor", 0, typeof(GUIText)).GetComponent<GUIText>());
-			Add("oyun_tekrar_basla", 0, typeof(oyun_tekrar_basla), typeof(Collider2D));
+			var g = Add<gameover>("gameover");
+			(g.skor, g.hskor) = (Add<GUIText>("skor"), Add<GUIText>("hskor"));
+			Add<oyun_tekrar_basla>("oyun_tekrar_basla", 0, typeof(Collider2D));
 			break;
 		}
 	}
 
+	static GameObject Heart (string name) {
+		var h = Add<SpriteRenderer>(name);
+		h.sprite = new Sprite { name = "kalp" };
+		return h.gameObject;
+	}
+
 	// A note prefab, kept outside the scene as Unity keeps its assets; its sprite is named after its colour.
 	static GameObject Note (string colour) {
-		var n = Make(colour, 0, typeof(renkscript), typeof(SpriteRenderer), typeof(AudioSource), typeof(Collider2D));
-		n.GetComponent<SpriteRenderer>().sprite = new Sprite { name = colour };
-		var r = (renkscript)n.GetComponent(typeof(renkscript));
+		var r = Add<renkscript>(colour, 0, typeof(SpriteRenderer), typeof(AudioSource), typeof(Collider2D));
+		Engine.scene.Remove(r.gameObject);
+		r.gameObject.GetComponent<SpriteRenderer>().sprite = new Sprite { name = colour };
 		(r.olumsprite, r.onaysprite) = (new Sprite { name = "olum" }, new Sprite { name = "onay" });
 		(r.olumsesi, r.onaysesi) = (new AudioClip { name = "olum" }, new AudioClip { name = "onay" });
-		return n;
+		return r.gameObject;
 	}
 
-	static GameObject Add (string name, float x, params Type[] types) {
-		var o = Make(name, x, types);
-		Engine.scene.Add(o);
-		return o;
-	}
-
-	static GameObject Make (string name, float x, params Type[] types) {
+	// An object in the scene with the given components; returns the first.
+	static T Add<T> (string name, float x = 0, params Type[] more) where T : Component {
 		var o = new GameObject(name);
 		o.transform.position.x = x;
-		foreach (var t in types) o.AddComponent(t);
-		return o;
+		foreach (var t in more.Prepend(typeof(T))) o.AddComponent(t);
+		Engine.scene.Add(o);
+		return o.GetComponent<T>();
 	}
 }

@@ -25,8 +25,9 @@ namespace UnityEngine {
 
 	public class GameObject : Object {
 		public string tag;
-		public Transform transform = new Transform();
-		internal List<Component> components = new List<Component>();
+		public Transform transform = new();
+		internal List<Component> components = new();
+		internal bool started;
 		public GameObject (string name) => this.name = name;
 		public GameObject gameObject => this;
 		public Rigidbody2D rigidbody2D => GetComponent<Rigidbody2D>();
@@ -52,7 +53,6 @@ namespace UnityEngine {
 	}
 	public class Behaviour : Component { public bool enabled = true; }
 	public class MonoBehaviour : Behaviour {
-		internal bool started;
 		public void StartCoroutine (IEnumerator routine) => Engine.Resume(routine);
 	}
 	public class Transform { public Vector3 position; public Quaternion rotation; }
@@ -84,12 +84,12 @@ namespace UnityEngine {
 	public static class Time { public static float deltaTime => 1 / 60f; }
 	public static class Mathf { public static float Floor (float f) => MathF.Floor(f); }
 	public static class Random {
-		static readonly System.Random random = new System.Random();
+		static readonly System.Random random = new();
 		public static int Range (int min, int max) => random.Next(min, max);
 	}
 	public static class Debug { public static void Log (object message) => Console.Error.WriteLine(message); }
 	public static class PlayerPrefs {
-		static readonly Dictionary<string, int> prefs = new Dictionary<string, int>();
+		static readonly Dictionary<string, int> prefs = new();
 		public static bool HasKey (string key) => prefs.ContainsKey(key);
 		public static int GetInt (string key) => prefs.GetValueOrDefault(key);
 		public static void SetInt (string key, int value) => prefs[key] = value;
@@ -99,10 +99,10 @@ namespace UnityEngine {
 	public static class Engine {
 		public static Action<string> Levels;
 		public static string level, next;
-		public static List<GameObject> scene = new List<GameObject>();
-		public static HashSet<(GameObject, GameObject)> contacts = new HashSet<(GameObject, GameObject)>();
-		internal static List<(GameObject, double)> destroys = new List<(GameObject, double)>();
-		static List<(IEnumerator, double)> waits = new List<(IEnumerator, double)>();
+		public static List<GameObject> scene = new();
+		public static HashSet<(GameObject, GameObject)> contacts = new();
+		internal static List<(GameObject, double)> destroys = new();
+		static List<(IEnumerator, double)> waits = new();
 		internal static KeyCode? pressed;
 		static long frame;
 		internal static double time => frame / 60.0;
@@ -120,22 +120,20 @@ namespace UnityEngine {
 		public static bool Frame (GameObject clicked = null, KeyCode? key = null) {
 			frame++;
 			pressed = key;
-			foreach (var b in Scripts(scene).Where(b => !b.started)) {
-				b.started = true;
-				Send(b, "Start");
+			foreach (var o in scene.Where(o => !o.started).ToList()) {
+				o.started = true;
+				Send(o, "Start");
 			}
 			var on = scene.Where(o => o.GetComponent<Collider2D>() is { enabled: true }).ToList();
-			var now = new HashSet<(GameObject, GameObject)>();
-			for (int i = 0; i < on.Count; i++)
-				for (int j = i + 1; j < on.Count; j++)
-					if (Overlap(on[i], on[j])) now.Add((on[i], on[j]));
+			var now = on.SelectMany((a, i) => on.Skip(i + 1).Where(b => Overlap(a, b)).Select(b => (a, b))).ToHashSet();
 			foreach (var (a, b) in now) Pair(a, b, "OnTriggerStay2D");
 			foreach (var (a, b) in contacts.Except(now).ToList()) Pair(a, b, "OnTriggerExit2D");
 			contacts = now;
-			if (clicked?.GetComponent<Collider2D>() is { enabled: true })
-				foreach (var message in new[] { "OnMouseDown", "OnMouseUp" })
-					foreach (var b in Scripts(new[] { clicked })) Send(b, message);
-			foreach (var b in Scripts(scene)) Send(b, "Update");
+			if (clicked?.GetComponent<Collider2D>() is { enabled: true }) {
+				Send(clicked, "OnMouseDown");
+				Send(clicked, "OnMouseUp");
+			}
+			foreach (var o in scene.ToList()) Send(o, "Update");
 			foreach (var w in waits.Where(w => w.Item2 <= time + 1e-6).ToList()) {
 				waits.Remove(w);
 				Resume(w.Item1);
@@ -160,13 +158,13 @@ namespace UnityEngine {
 			Math.Abs(a.transform.position.x - b.transform.position.x) < 1
 			&& Math.Abs(a.transform.position.y - b.transform.position.y) < 1;
 		static void Pair (GameObject a, GameObject b, string message) {
-			foreach (var s in Scripts(new[] { a })) Send(s, message, b.GetComponent<Collider2D>());
-			foreach (var s in Scripts(new[] { b })) Send(s, message, a.GetComponent<Collider2D>());
+			Send(a, message, b.GetComponent<Collider2D>());
+			Send(b, message, a.GetComponent<Collider2D>());
 		}
-		static List<MonoBehaviour> Scripts (IEnumerable<GameObject> objects) =>
-			objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
-		static void Send (MonoBehaviour script, string message, params object[] args) =>
-			script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				?.Invoke(script, args);
+		// Sends a message to the object's scripts by name, to private methods too, as Unity does.
+		static void Send (GameObject o, string message, params object[] args) {
+			foreach (var s in o.components.OfType<MonoBehaviour>())
+				s.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(s, args);
+		}
 	}
 }
