@@ -57,7 +57,7 @@ public static class Program {
 			}
 			k.puanGui = Add<GUIText>("puan");
 			(k.h1, k.h2, k.h3, k.sprt) = (Heart("h1"), Heart("h2"), Heart("h3"), new Sprite { name = "bos" });
-			(k.rt_1, k.rt_2, k.rt_3, k.rt_4) = (Note("beyaz"), Note("kirmizi"), Note("mavi"), Note("sari"));
+			(k.rt_1, k.rt_2, k.rt_3, k.rt_4) = (Note("rt_1", "beyaz"), Note("rt_2", "kirmizi"), Note("rt_3", "mavi"), Note("rt_4", "sari"));
 			break;
 		case "gameover":
 			var g = Add<gameover>("gameover");
@@ -74,8 +74,8 @@ public static class Program {
 	}
 
 	// A note prefab, kept outside the scene as Unity keeps its assets; its sprite is named after its colour.
-	static GameObject Note (string colour) {
-		var r = Add<renkscript>(colour, 0, typeof(SpriteRenderer), typeof(AudioSource), typeof(Collider2D));
+	static GameObject Note (string name, string colour) {
+		var r = Add<renkscript>(name, 0, typeof(SpriteRenderer), typeof(AudioSource), typeof(Collider2D));
 		Engine.scene.Remove(r.gameObject);
 		r.gameObject.GetComponent<SpriteRenderer>().sprite = new Sprite { name = colour };
 		(r.olumsprite, r.onaysprite) = (new Sprite { name = "olum" }, new Sprite { name = "onay" });
