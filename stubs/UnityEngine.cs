@@ -98,7 +98,8 @@ namespace UnityEngine {
 	/// <summary>The player's loop: the level's objects, and one frame of messages to their scripts.</summary>
 	public static class Engine {
 		public static Action<string> Levels;
-		public static string level, next;
+		public static string level;
+		internal static string next;
 		public static List<GameObject> scene = new();
 		public static HashSet<(GameObject, GameObject)> contacts = new();
 		internal static List<(GameObject, double)> destroys = new();
