@@ -20,16 +20,15 @@ public static class Program {
 	/// <summary>click NAME, esc or wait SECONDS; a level that opens also runs its first frame.</summary>
 	public static string Command (string line) {
 		var words = line.Trim().Split(' ');
-		var arg = words.Length == 2 ? words[1] : null;
 		var loaded = false;
-		if (words[0] == "click" && GameObject.Find(arg) != null) loaded = Engine.Frame(GameObject.Find(arg));
-		else if (line.Trim() == "esc") loaded = Engine.Frame(null, KeyCode.Escape);
-		else if (words[0] == "wait" && float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out var s))
+		if (words is ["click", var name] && GameObject.Find(name) is GameObject clicked) loaded = Engine.Frame(clicked);
+		else if (words is ["esc"]) loaded = Engine.Frame(null, KeyCode.Escape);
+		else if (words is ["wait", var arg] && float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out var s))
 			for (int i = 0; i < Math.Round(s * 60); i++) loaded = Engine.Frame();
 		if (loaded) Engine.Frame();
 		var shown = Engine.level;
 		foreach (var o in Engine.scene) {
-			if (o.GetComponent<GUIText>() != null) shown += " " + o.name + "=" + o.GetComponent<GUIText>().text;
+			if (o.GetComponent<GUIText>() is GUIText text) shown += " " + o.name + "=" + text.text;
 			if (o.name is "h1" or "h2" or "h3") shown += " " + o.name + "=" + o.GetComponent<SpriteRenderer>().sprite.name;
 		}
 		foreach (var (a, b) in Engine.contacts)
