@@ -135,14 +135,8 @@ namespace UnityEngine {
 				Send(clicked, "OnMouseUp");
 			}
 			foreach (var o in scene.ToList()) Send(o, "Update");
-			foreach (var w in waits.Where(w => w.Item2 <= time + 1e-6).ToList()) {
-				waits.Remove(w);
-				Resume(w.Item1);
-			}
-			foreach (var d in destroys.Where(d => d.Item2 <= time + 1e-6).ToList()) {
-				destroys.Remove(d);
-				scene.Remove(d.Item1);
-			}
+			foreach (var routine in Due(waits)) Resume(routine);
+			foreach (var o in Due(destroys)) scene.Remove(o);
 			pressed = null;
 			if (next == null) return false;
 			Load(next);
@@ -152,6 +146,13 @@ namespace UnityEngine {
 		internal static void Resume (IEnumerator routine) {
 			if (routine.MoveNext())
 				waits.Add((routine, time + (routine.Current is WaitForSeconds w ? w.seconds : 0)));
+		}
+
+		// Takes out of the list what is due by now.
+		static List<T> Due<T> (List<(T, double)> list) {
+			var due = list.Where(e => e.Item2 <= time + 1e-6).ToList();
+			list.RemoveAll(due.Contains);
+			return due.Select(e => e.Item1).ToList();
 		}
 
 		// Each collider is a fixed 1 x 1 box round its object's position.
