@@ -35,14 +35,15 @@ public class oyunkontrol : MonoBehaviour {
 		sn = 55;
 	}
 	/// <summary>
-	/// A wave of 40 notes spawns whenever timer is a multiple of sn.
+	/// A wave of 40 notes spawns when timer turns to a multiple of sn.
 	/// </summary>
 	void Update () {
 		timer_f += Time.deltaTime;
+		int onceki = timer;
 		// The 55 offset makes the first wave spawn on the first frame (55 % 55 == 0).
 		timer =55+(int)Mathf.Floor(timer_f);
 		Debug.Log(timer);
-		if(timer%sn==0)
+		if(timer%sn==0 && timer!=onceki)
 		{
 
 		// Notes are laid out left to right from son_x, artis apart, at y 6.3.
@@ -89,9 +90,9 @@ public class oyunkontrol : MonoBehaviour {
 		}
 		hiz += 0.02f;
 		audio.pitch =audio.pitch+0.03f;
-		// Lowering sn stops the same second from spawning again. Next wave: 55 → 53, so timer 106,
+		// Lowering sn brings waves sooner, down to every 3 s. Next wave: 55 → 53, so timer 106,
 		// about 51 s later.
-		sn-=2;
+		if(sn>3) sn-=2;
 		}
 		else if(son_x > 15)
 		{	
@@ -116,7 +117,7 @@ public class oyunkontrol : MonoBehaviour {
 		else	if(hak==1){
 			h2.gameObject.GetComponent<SpriteRenderer>().sprite = sprt;
 		}
-		else	if(hak==0){
+		else	if(hak<=0){
 			h3.gameObject.GetComponent<SpriteRenderer>().sprite = sprt;
 			// Turns off further hit checks once the lives run out.
 			collider2D.enabled=false;
