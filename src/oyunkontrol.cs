@@ -159,14 +159,14 @@ public class oyunkontrol : MonoBehaviour {
 		nname=obj.gameObject.name;
 	
 	if(ntag!=string.Empty && vurulan_tag!=string.Empty && vurulan_tag==ntag){
-		if(!((renkscript)GameObject.Find(nname).GetComponent(typeof(renkscript))).onay){
-		((renkscript)GameObject.Find(nname).GetComponent(typeof(renkscript))).onayla();
+		if(!GameObject.Find(nname).GetComponent<renkscript>().onay){
+		GameObject.Find(nname).GetComponent<renkscript>().onayla();
 		}
 	}
 	
 	if(ntag!=string.Empty && vurulan_tag!=string.Empty && vurulan_tag!=ntag){
-		if(!((renkscript)GameObject.Find(nname).GetComponent(typeof(renkscript))).oldu){
-		((renkscript)GameObject.Find(nname).GetComponent(typeof(renkscript))).ol();
+		if(!GameObject.Find(nname).GetComponent<renkscript>().oldu){
+		GameObject.Find(nname).GetComponent<renkscript>().ol();
 		}
 	}
 	sifirla =false;

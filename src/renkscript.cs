@@ -22,7 +22,7 @@ public class renkscript : MonoBehaviour {
 	void Update () {
 		// Every note reads the current speed from "tport", so a speed-up applies to notes already
 		// on screen.
-		hiz=((oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol))).hiz;
+		hiz=GameObject.Find("tport").GetComponent<oyunkontrol>().hiz;
 		Vector3 pos = transform.position;
 		// Moves by hiz each frame; the step is not scaled by frame time.
 		pos.x = transform.position.x-hiz;
@@ -33,10 +33,10 @@ public class renkscript : MonoBehaviour {
 		if(!onay){
 		gameObject.GetComponent<SpriteRenderer>().sprite = olumsprite;
 		audio.PlayOneShot(olumsesi);
-		((oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol))).vurulan_tag=string.Empty;
-		((oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol))).nname=string.Empty;
-		((oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol))).ntag=string.Empty;
-		((oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol))).hak=((oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol))).hak-1;
+		GameObject.Find("tport").GetComponent<oyunkontrol>().vurulan_tag=string.Empty;
+		GameObject.Find("tport").GetComponent<oyunkontrol>().nname=string.Empty;
+		GameObject.Find("tport").GetComponent<oyunkontrol>().ntag=string.Empty;
+		GameObject.Find("tport").GetComponent<oyunkontrol>().hak=GameObject.Find("tport").GetComponent<oyunkontrol>().hak-1;
 		// The 0.65 s delay lets the miss sprite and sound play before removal.
 		oldu=true;
 		Destroy(gameObject,0.65f);
@@ -50,10 +50,10 @@ public class renkscript : MonoBehaviour {
 		if(!oldu){
 		gameObject.GetComponent<SpriteRenderer>().sprite = onaysprite;
 		audio.PlayOneShot(onaysesi);
-		((oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol))).vurulan_tag=string.Empty;
-		((oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol))).nname=string.Empty;
-		((oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol))).ntag=string.Empty;
-		((oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol))).puan=((oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol))).puan+1;
+		GameObject.Find("tport").GetComponent<oyunkontrol>().vurulan_tag=string.Empty;
+		GameObject.Find("tport").GetComponent<oyunkontrol>().nname=string.Empty;
+		GameObject.Find("tport").GetComponent<oyunkontrol>().ntag=string.Empty;
+		GameObject.Find("tport").GetComponent<oyunkontrol>().puan=GameObject.Find("tport").GetComponent<oyunkontrol>().puan+1;
 		onay=true;
 		Destroy(gameObject,0.65f);
 		}

@@ -11,7 +11,7 @@ public class vur_1 : MonoBehaviour {
 		GameObject vbody =GameObject.Find("darbuka_vucut_1");
 		vbody.rigidbody2D.AddForce(Vector2.up*-700);
 		audio.Play();
-		((oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol))).vurulan_tag="beyaz";
+		GameObject.Find("tport").GetComponent<oyunkontrol>().vurulan_tag="beyaz";
 		
 	}
 }

@@ -11,6 +11,6 @@ public class vur_2 : MonoBehaviour {
 		GameObject vbody =GameObject.Find("darbuka_vucut_2");
 		vbody.rigidbody2D.AddForce(Vector2.up*-700);
 		audio.Play();
-		((oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol))).vurulan_tag="kirmizi";
+		GameObject.Find("tport").GetComponent<oyunkontrol>().vurulan_tag="kirmizi";
 	}
 }

@@ -12,7 +12,7 @@ public class vur_3 : MonoBehaviour {
 		GameObject vbody =GameObject.Find("darbuka_vucut_3");
 		vbody.rigidbody2D.AddForce(Vector2.up*-700);
 		audio.Play();
-		((oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol))).vurulan_tag="mavi";
+		GameObject.Find("tport").GetComponent<oyunkontrol>().vurulan_tag="mavi";
 		
 	}
 }

@@ -11,7 +11,7 @@ public class vur_4 : MonoBehaviour {
 		GameObject vbody =GameObject.Find("darbuka_vucut_4");
 		vbody.rigidbody2D.AddForce(Vector2.up*-700);
 		audio.Play();
-		((oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol))).vurulan_tag="sari";
+		GameObject.Find("tport").GetComponent<oyunkontrol>().vurulan_tag="sari";
 		
 	}
 	

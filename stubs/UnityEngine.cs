@@ -32,7 +32,6 @@ namespace UnityEngine {
 		public GameObject gameObject => this;
 		public Rigidbody2D rigidbody2D => GetComponent<Rigidbody2D>();
 		public T GetComponent<T> () where T : Component => components.OfType<T>().FirstOrDefault();
-		public Component GetComponent (Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 		public void AddComponent (Type type) {
 			components.Add((Component)Activator.CreateInstance(type));
 			components.Last().gameObject = this;

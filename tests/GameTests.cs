@@ -6,7 +6,7 @@ using Xunit;
 // Plays through the start's typed commands, as a player would.
 public class GameTests {
 	static readonly string[] colours = { "beyaz", "kirmizi", "mavi", "sari" };
-	static oyunkontrol Control => (oyunkontrol)GameObject.Find("tport").GetComponent(typeof(oyunkontrol));
+	static oyunkontrol Control => GameObject.Find("tport").GetComponent<oyunkontrol>();
 	static string Run (string command) => Program.Command(command);
 
 	static string Game () {
