@@ -127,11 +127,7 @@ public class oyunkontrol : MonoBehaviour {
 		puanGui.text = puan.ToString();
 		
 		// "skor" always holds the current score; "hskor" only ever rises.
-		if(!PlayerPrefs.HasKey("skor")){
-			PlayerPrefs.SetInt("skor",puan);
-		}else{
-			PlayerPrefs.SetInt("skor",puan);
-		}
+		PlayerPrefs.SetInt("skor",puan);
 		if(!PlayerPrefs.HasKey("hskor")){
 			PlayerPrefs.SetInt("hskor",puan);
 		}else if(puan>PlayerPrefs.GetInt("hskor")){
