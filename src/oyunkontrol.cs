@@ -79,8 +79,6 @@ public class oyunkontrol : MonoBehaviour {
 
 	  	 Vector3 pos = kopya_rt.transform.position;
 		 pos.x = son_x;
-		 kopya_rt.transform.position = pos;
-		 pos = kopya_rt.transform.position;
 		 pos.y = 6.3f;
 		 kopya_rt.transform.position = pos;
 		 
