@@ -66,7 +66,7 @@ public class GameTests {
 		Run("wait 0.02");
 		Assert.Equal(x - 0.06f, notes[0].transform.position.x);
 
-		// The wait stops at 3 s, and a wave spawns once in its second.
+		// The gap between waves stops at 3 s, and a wave spawns once in its second.
 		(Control.sn, Control.timer_f) = (3, 53);
 		Run("wait 0.1");
 		Assert.Equal((120, 3), (Engine.scene.Count(o => o.name.StartsWith("t_")), Control.sn));
